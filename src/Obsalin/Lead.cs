@@ -1,0 +1,14 @@
+/*
+ * One seller's lead, as collected from a listing's page.
+ */
+namespace Obsalin
+{
+    public class Lead
+    {
+        public string Id { get; set; }
+        public string Title { get; set; }
+        public string Url { get; set; }
+        public string Name { get; set; }
+        public string Phone { get; set; }
+    }
+}
