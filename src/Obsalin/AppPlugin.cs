@@ -7,7 +7,7 @@ using System.Windows.Forms;
 using Microsoft.Web.WebView2.WinForms;
 using WebView2.DevTools.Dom;
 using Microsoft.Web.WebView2.Core;
-using static Module1;
+using static StringCipher;
 
 namespace Obsalin
 {

@@ -30,8 +30,8 @@ namespace Obsalin
         public AppSettings() {
             Username = "";
             Password = "";
-            PhoneFormat = Module1.DecryptString("", 1534624140);
-            FilterPhoneInitial = Module1.DecryptString("䘉", 889603633);
+            PhoneFormat = StringCipher.DecryptString("", 1534624140);
+            FilterPhoneInitial = StringCipher.DecryptString("䘉", 889603633);
             IsSaveOnlyHasPhone = false;
             IntervalListMin = 1;
             IntervalListMax = 5;
@@ -39,7 +39,7 @@ namespace Obsalin
             IntervalNextPageMax = 5;
             IntervalDetailMin = 1;
             IntervalDetailMax = 5;
-            FilterUrls = Module1.DecryptString("", 1773642538);
+            FilterUrls = StringCipher.DecryptString("", 1773642538);
         }
     }
 }

@@ -5,7 +5,7 @@ using System;
 using System.Reflection;
 using System.Text;
 
-internal class Module1
+internal class StringCipher
 {
     public static string DecryptString(String text, int key)
     {
